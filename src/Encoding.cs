@@ -3,9 +3,24 @@ using System.IO;
 
 namespace DrasaBex
 {
+	public interface ISerializable
+	{
+		void Serialize(BinaryWriterForCpp w_);
+	}
+	
+	public interface IDeserializable
+	{
+		void Deserialize(BinaryReaderForCpp r_);
+	}
+	
 	public interface IMessage <Enum> : ISerializable
 	{
-		int GetTypeId();
+		Enum GetTypeId();
+	}
+	
+	// what the message structs declare
+	public interface IHasTypeId <Enum> : IMessage<Enum>
+	{
 	}
 	
 	// Raw bytes <--> IMessage (binary)
@@ -23,7 +38,7 @@ namespace DrasaBex
 		public static byte[] Encode<E>(IMessage<E> msg)
 		{
 			stream.Position = 0; // rewind
-			writer.WriteInt32(msg.GetTypeId());
+			writer.WriteInt32(System.Convert.ToInt32(msg.GetTypeId()));
 			msg.Serialize(writer);			
 			var bin = new byte[stream.Position];
 			System.Array.Copy(stream.GetBuffer(),bin,stream.Position);
