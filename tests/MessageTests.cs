@@ -18,13 +18,14 @@ namespace DrasaBex
 		// decodes through the deserializing constructor and through Deserialize, each reading all the bytes
 		static T[] Decode<T>(byte[] bin, int typeId, Func<BinaryReaderForCpp, T> construct) where T : IDeserializable, new()
 		{
-			Assert.Equal(typeId, BitConverter.ToInt32(bin, 0));
-			var stream = new MemoryStream(bin, 4, bin.Length - 4);
-			var byConstructor = construct(new BinaryReaderForCpp(stream));
+			var stream = new MemoryStream(bin);
+			var r_ = new BinaryReaderForCpp(stream);
+			Assert.Equal(typeId, r_.ReadInt32());
+			var byConstructor = construct(r_);
 			Assert.Equal(stream.Length, stream.Position);
-			stream.Position = 0;
+			stream.Position = 4; // past the type id
 			var byDeserialize = new T();
-			byDeserialize.Deserialize(new BinaryReaderForCpp(stream));
+			byDeserialize.Deserialize(r_);
 			Assert.Equal(stream.Length, stream.Position);
 			return new[] { byConstructor, byDeserialize };
 		}
