@@ -13,13 +13,13 @@ namespace DrasaBex
 		void Deserialize(BinaryReaderForCpp r_);
 	}
 	
-	public interface IMessage <Enum> : ISerializable
+	public interface IMessage <E> : ISerializable
 	{
-		Enum GetTypeId();
+		E GetTypeId();
 	}
 	
 	// what the message structs declare
-	public interface IHasTypeId <Enum> : IMessage<Enum>
+	public interface IHasTypeId <E> : IMessage<E>
 	{
 	}
 	
